@@ -1,0 +1,51 @@
+// What Silverlight's build generates from MainPage.xaml.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Maps.MapControl;
+
+namespace DisasterMgmt
+{
+    public partial class MainPage : UserControl
+    {
+        internal Grid LayoutRoot;
+        internal ComboBox crisisCombo;
+        internal Map MainMap;
+        internal Label latLongTb;
+        internal TabControl tabs;
+        internal Canvas statsCanvas;
+        internal TextBox fNameVictim;
+        internal TextBox lNameVictim;
+        internal TextBox ageVictim;
+        internal ComboBox genderVictim;
+        internal Button imageVictim;
+        internal Label imageUploadStatus;
+        internal TextBox crisisCoord;
+        internal Label crisisNameLb;
+        internal TextBox crisisName;
+        internal TextBox crisisInfo;
+        internal Button crisisButton;
+
+        public void InitializeComponent()
+        {
+            Application.LoadComponent(this, new Uri("/DisasterMgmt;component/MainPage.xaml", UriKind.Relative));
+            LayoutRoot = (Grid)FindName("LayoutRoot");
+            crisisCombo = (ComboBox)FindName("crisisCombo");
+            MainMap = (Map)FindName("MainMap");
+            latLongTb = (Label)FindName("latLongTb");
+            tabs = (TabControl)FindName("tabs");
+            statsCanvas = (Canvas)FindName("statsCanvas");
+            fNameVictim = (TextBox)FindName("fNameVictim");
+            lNameVictim = (TextBox)FindName("lNameVictim");
+            ageVictim = (TextBox)FindName("ageVictim");
+            genderVictim = (ComboBox)FindName("genderVictim");
+            imageVictim = (Button)FindName("imageVictim");
+            imageUploadStatus = (Label)FindName("imageUploadStatus");
+            crisisCoord = (TextBox)FindName("crisisCoord");
+            crisisNameLb = (Label)FindName("crisisNameLb");
+            crisisName = (TextBox)FindName("crisisName");
+            crisisInfo = (TextBox)FindName("crisisInfo");
+            crisisButton = (Button)FindName("crisisButton");
+        }
+    }
+}
