@@ -9,22 +9,13 @@ namespace DisasterMgmt
     public partial class MainPage : UserControl
     {
         internal Grid LayoutRoot;
-        internal ComboBox crisisCombo;
+        internal ComboBox crisisCombo, genderVictim;
         internal Map MainMap;
-        internal Label latLongTb;
+        internal Label latLongTb, imageUploadStatus, crisisNameLb;
         internal TabControl tabs;
         internal Canvas statsCanvas;
-        internal TextBox fNameVictim;
-        internal TextBox lNameVictim;
-        internal TextBox ageVictim;
-        internal ComboBox genderVictim;
-        internal Button imageVictim;
-        internal Label imageUploadStatus;
-        internal TextBox crisisCoord;
-        internal Label crisisNameLb;
-        internal TextBox crisisName;
-        internal TextBox crisisInfo;
-        internal Button crisisButton;
+        internal TextBox fNameVictim, lNameVictim, ageVictim, crisisCoord, crisisName, crisisInfo;
+        internal Button imageVictim, crisisButton;
 
         public void InitializeComponent()
         {

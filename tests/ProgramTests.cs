@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Windows;
 using Xunit;
@@ -30,7 +31,7 @@ namespace DisasterMgmt.Tests
                 Console.SetError(oldError);
             }
             errors = error.ToString();
-            return output.ToString().Split("----" + Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+            return output.ToString().Split("====" + Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
         }
 
         [Fact]
@@ -47,6 +48,48 @@ namespace DisasterMgmt.Tests
             Assert.Contains("crisisName: " + Environment.NewLine, screens[0]);
             Assert.Contains("crisisName: Flood", screens[1]);
             Assert.Contains("crisisCombo: 3 China", screens[2]);
+        }
+
+        [Fact]
+        public void CrisisChoiceCentresTheMap()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            string errors;
+            string[] screens;
+            try
+            {
+                screens = Run("crisisCombo 1\ncrisisCombo 0\ncrisisCombo 2\ncrisisCombo 3\n", out errors);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Contains("MainMap: center 18.539269,-72.336408 zoom 40 pins", screens[1]);
+            Assert.Contains("MainMap: center 18.539269,-72.336408 zoom 40 pins", screens[2]);
+            Assert.Contains("MainMap: center -0.789275,113.921327 zoom 40 pins", screens[3]);
+            Assert.Contains("MainMap: center 35.86166,104.195397 zoom 40 pins", screens[4]);
+        }
+
+        [Fact]
+        public void DoubleClickMarksCrisisLocation()
+        {
+            string errors;
+            string screen = Run("MainMap 384,384\n", out errors)[1];
+            string location = "-66.51326044311185,90";
+            Assert.Contains("MainMap: center 0,0 zoom 1 pins " + location + " asdfasdfsadfsdafsdaf", screen);
+            Assert.Contains("latLongTb: " + location, screen);
+            Assert.Contains("crisisCoord: " + location, screen);
+            Assert.Contains("tabs: 2 Crisis", screen);
+        }
+
+        [Fact]
+        public void CrisisReportNeedsNameAndInformation()
+        {
+            string errors;
+            string[] screens = Run("crisisButton\ncrisisCoord 1,2\ncrisisName Flood\ncrisisInfo Roads cut\ncrisisButton\n", out errors);
+            Assert.Contains("crisisInfo: ----------------------This should not be empty----------------------", screens[1]);
+            Assert.Contains("crisisInfo: Flood***1,2***Roads cut", screens[5]);
         }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Bing Maps Silverlight control: a map with a fixed-size viewport that keeps its
-// view and pins, and turns viewport points into locations by the Web Mercator projection.
+// Stand-in for the Bing Maps Silverlight control: a fixed viewport, projected by Web Mercator.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,7 +14,7 @@ namespace Microsoft.Maps.MapControl
         Full
     }
 
-    public class Map : FrameworkElement
+    public class Map : UIElement
     {
         private const double ViewportWidth = 512;
         private const double ViewportHeight = 512;
@@ -44,7 +43,6 @@ namespace Microsoft.Maps.MapControl
 
         internal void DoubleClick(Point viewportPoint)
         {
-            OnMouse();
             MapMouseEventArgs e = new MapMouseEventArgs { ViewportPoint = viewportPoint };
             MouseDoubleClick?.Invoke(this, e);
             if (!e.Handled)
@@ -64,7 +62,7 @@ namespace Microsoft.Maps.MapControl
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "{0},{1}", Latitude, Longitude);
     }
 
-    public class Pushpin : FrameworkElement
+    public class Pushpin : UIElement
     {
         public Location Location { get; set; }
     }

@@ -1,5 +1,4 @@
-// Stand-in for Silverlight's Application, Deployment and Dispatcher; Plugin.cs holds the plug-in's
-// start, which raises the application's events and runs the dispatcher's queue.
+// Stand-in for Silverlight's Application, Deployment and Dispatcher (run by Plugin.cs).
 using System;
 using System.Collections.Generic;
 using System.Windows.Threading;

@@ -1,5 +1,4 @@
-// Stand-in for Silverlight's HtmlPage and WebClient: the page's script console is standard error,
-// and the site is the address that the plug-in was started with.
+// Stand-in for Silverlight's HtmlPage (the script console is standard error) and WebClient.
 using System;
 using System.IO;
 using System.Net.Http;

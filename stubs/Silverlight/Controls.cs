@@ -1,5 +1,4 @@
-// Stand-in for Silverlight's elements and controls: each holds the state that src/ and its XAML use,
-// and State is the line that the plug-in prints for it on the screen.
+// Stand-in for Silverlight's elements and controls; State is an element's line on the screen.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +8,7 @@ namespace System.Windows
 {
     public class UIElement
     {
-        internal readonly Dictionary<string, object> Names = new Dictionary<string, object>();
+        internal readonly Dictionary<string, UIElement> Names = new Dictionary<string, UIElement>();
         internal object ToolTip;
 
         public event EventHandler<MouseButtonEventArgs> MouseLeftButtonDown;
@@ -19,19 +18,9 @@ namespace System.Windows
 
         public object FindName(string name)
         {
-            object element;
+            UIElement element;
             return Names.TryGetValue(name, out element) ? element : null;
         }
-
-        internal void OnMouse()
-        {
-            MouseEnter?.Invoke(this, new MouseEventArgs());
-            MouseLeftButtonDown?.Invoke(this, new MouseButtonEventArgs());
-        }
-    }
-
-    public class FrameworkElement : UIElement
-    {
     }
 
     public class RoutedEventArgs : EventArgs
@@ -58,7 +47,7 @@ namespace System.Windows.Input
 
 namespace System.Windows.Controls
 {
-    public class ContentControl : FrameworkElement
+    public class ContentControl : UIElement
     {
         public object Content { get; set; }
 
@@ -95,7 +84,7 @@ namespace System.Windows.Controls
         public override string ToString() => Convert.ToString(Header);
     }
 
-    public class Panel : FrameworkElement
+    public class Panel : UIElement
     {
         public List<UIElement> Children { get; } = new List<UIElement>();
     }
@@ -112,11 +101,11 @@ namespace System.Windows.Controls
     {
     }
 
-    public class TextBlock : FrameworkElement
+    public class TextBlock : UIElement
     {
     }
 
-    public class TextBox : FrameworkElement
+    public class TextBox : UIElement
     {
         public string Text { get; set; } = "";
 
@@ -127,7 +116,7 @@ namespace System.Windows.Controls
     {
     }
 
-    public class Selector : FrameworkElement
+    public class Selector : UIElement
     {
         protected int index = -1;
 
@@ -159,7 +148,6 @@ namespace System.Windows.Controls
     {
         public TabControl()
         {
-            // A tab control shows its first tab until another is chosen.
             index = 0;
         }
     }
@@ -178,7 +166,7 @@ namespace System.Windows.Controls
         public string Filter { get; set; }
         public FileInfo File { get; private set; }
 
-        // The user answers on the plug-in's next input line: a file's path, or an empty line to cancel.
+        // The plug-in's next input line is the chosen file's path.
         public bool? ShowDialog()
         {
             string path = Console.ReadLine();

@@ -1,5 +1,5 @@
 // Stand-in for the Silverlight browser plug-in: it starts the application, loads its XAML, prints the
-// screen and takes one user action from each line of standard input (NAME VALUE).
+// screen and takes a user action from each input line.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,10 +40,10 @@ namespace System.Windows
 
         private static void Print(UIElement root)
         {
-            Console.WriteLine("----");
-            foreach (KeyValuePair<string, object> pair in root.Names.Where(p => ((UIElement)p.Value).State != null))
+            Console.WriteLine("====");
+            foreach (KeyValuePair<string, UIElement> pair in root.Names.Where(p => p.Value.State != null))
             {
-                Console.WriteLine(pair.Key + ": " + ((UIElement)pair.Value).State);
+                Console.WriteLine(pair.Key + ": " + pair.Value.State);
             }
         }
 
@@ -110,7 +110,7 @@ namespace System.Windows
                 PropertyInfo property = target.GetType().GetProperty(attribute.Name.LocalName);
                 if (attribute.Name == XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml"))
                 {
-                    scope.Names[attribute.Value] = target;
+                    scope.Names[attribute.Value] = (UIElement)target;
                 }
                 else if (handler != null)
                 {
@@ -125,8 +125,7 @@ namespace System.Windows
             foreach (XElement child in element.Elements().Where(e => !e.Name.LocalName.Contains('.')))
             {
                 string space = child.Name.NamespaceName.StartsWith("clr-namespace:") ? child.Name.NamespaceName.Substring(14).Split(';')[0] : "System.Windows.Controls";
-                Assembly assembly = typeof(Application).Assembly;
-                object item = Activator.CreateInstance(assembly.GetType(space + "." + child.Name.LocalName) ?? assembly.GetType("System.Windows." + child.Name.LocalName));
+                object item = Activator.CreateInstance(typeof(Application).Assembly.GetType(space + "." + child.Name.LocalName));
                 Apply(item, child, scope);
                 if (target is Panel)
                 {
