@@ -162,9 +162,9 @@ namespace DisasterMgmt
                     // The extension keeps its leading dot, e.g. "photo.png" gives ".png"; a name
                     // without a dot gives an empty extension.
                     string ext = dotIndex >= 0 ? docName.Substring(dotIndex, docName.Length - dotIndex) : "";
-                    // The "hh" pattern is a 12-hour clock, so 01:00 and 13:00 on the same day give
-                    // the same name, e.g. "20240101010000.png".
-                    string newFileName = DateTime.Now.ToString("yyyyMMddhhmmss") + ext;
+                    // The "HH" pattern is a 24-hour clock, so 01:00 and 13:00 on the same day give
+                    // different names, e.g. "20240101130000.png".
+                    string newFileName = DateTime.Now.ToString("yyyyMMddHHmmss") + ext;
 
 
                     uploadImage(newFileName, ofd.File.OpenRead());
