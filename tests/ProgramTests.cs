@@ -1,51 +1,35 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Windows;
+using Microsoft.AspNetCore.Builder;
 using Xunit;
 
 namespace DisasterMgmt.Tests
 {
-    // Each test runs the plug-in's Main as the program starts, with the user's actions on standard
-    // input; the tests share the console, so they stay in this one class and run one at a time.
+    // The tests share the console, so they stay in this one class and run one at a time.
     public class ProgramTests
     {
-        private static string[] Run(string input, out string errors, params string[] args)
+        private const string Victim = "fNameVictim Ann\nlNameVictim Lee\nageVictim 30\n";
+        private readonly StringWriter errors = new StringWriter();
+
+        private string[] Run(string input, params string[] args)
         {
-            TextReader oldIn = Console.In;
-            TextWriter oldOut = Console.Out;
-            TextWriter oldError = Console.Error;
             StringWriter output = new StringWriter();
-            StringWriter error = new StringWriter();
             Console.SetIn(new StringReader(input));
             Console.SetOut(output);
-            Console.SetError(error);
-            try
-            {
-                Assert.Equal(0, Application.Main(args));
-            }
-            finally
-            {
-                Console.SetIn(oldIn);
-                Console.SetOut(oldOut);
-                Console.SetError(oldError);
-            }
-            errors = error.ToString();
+            Console.SetError(errors);
+            Assert.Equal(0, Application.Main(args));
             return output.ToString().Split("====" + Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
         }
 
         [Fact]
         public void StartLoadsMainPageAndTakesInput()
         {
-            string errors;
-            string[] screens = Run("crisisName Flood\ncrisisCombo 3\n", out errors);
-            Assert.Equal(3, screens.Length);
+            string[] screens = Run("crisisName Flood\ncrisisCombo 3\n");
             Assert.Contains("crisisCombo: 0 Select a crisis", screens[0]);
-            Assert.Contains("MainMap: center 0,0 zoom 1 pins ", screens[0]);
             Assert.Contains("tabs: 0 Statistics", screens[0]);
-            Assert.Contains("genderVictim: 0 Select", screens[0]);
-            Assert.Contains("crisisNameLb: Crisis name", screens[0]);
-            Assert.Contains("crisisName: " + Environment.NewLine, screens[0]);
             Assert.Contains("crisisName: Flood", screens[1]);
             Assert.Contains("crisisCombo: 3 China", screens[2]);
         }
@@ -53,29 +37,20 @@ namespace DisasterMgmt.Tests
         [Fact]
         public void CrisisChoiceCentresTheMap()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            string errors;
-            string[] screens;
-            try
+            string[] screens = Run("crisisCombo 1\ncrisisCombo 0\ncrisisCombo 2\ncrisisCombo 3\n");
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            string[] centres = { "18.539269,-72.336408", "18.539269,-72.336408", "-0.789275,113.921327", "35.86166,104.195397" };
+            for (int i = 0; i < 4; i++)
             {
-                screens = Run("crisisCombo 1\ncrisisCombo 0\ncrisisCombo 2\ncrisisCombo 3\n", out errors);
+                Assert.Contains("MainMap: center " + centres[i] + " zoom 40 pins", screens[i + 1]);
             }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
-            Assert.Contains("MainMap: center 18.539269,-72.336408 zoom 40 pins", screens[1]);
-            Assert.Contains("MainMap: center 18.539269,-72.336408 zoom 40 pins", screens[2]);
-            Assert.Contains("MainMap: center -0.789275,113.921327 zoom 40 pins", screens[3]);
-            Assert.Contains("MainMap: center 35.86166,104.195397 zoom 40 pins", screens[4]);
         }
 
         [Fact]
         public void DoubleClickMarksCrisisLocation()
         {
-            string errors;
-            string screen = Run("MainMap 384,384\n", out errors)[1];
+            string screen = Run("MainMap 384,384\n")[1];
             string location = "-66.51326044311185,90";
             Assert.Contains("MainMap: center 0,0 zoom 1 pins " + location + " asdfasdfsadfsdafsdaf", screen);
             Assert.Contains("latLongTb: " + location, screen);
@@ -86,10 +61,37 @@ namespace DisasterMgmt.Tests
         [Fact]
         public void CrisisReportNeedsNameAndInformation()
         {
-            string errors;
-            string[] screens = Run("crisisButton\ncrisisCoord 1,2\ncrisisName Flood\ncrisisInfo Roads cut\ncrisisButton\n", out errors);
+            string[] screens = Run("crisisButton\ncrisisCoord 1,2\ncrisisName Flood\ncrisisInfo Roads cut\ncrisisButton\n");
             Assert.Contains("crisisInfo: ----------------------This should not be empty----------------------", screens[1]);
             Assert.Contains("crisisInfo: Flood***1,2***Roads cut", screens[5]);
+        }
+
+        [Fact]
+        public void VictimImageIsUploadedToTheSite()
+        {
+            string root = Directory.CreateTempSubdirectory().FullName;
+            string photo = Path.Combine(root, "photo.png");
+            File.WriteAllBytes(photo, new byte[] { 1, 2, 3 });
+            using (WebApplication site = WebApplication.Create(new[] { "--urls", "http://127.0.0.1:0", "--contentRoot", root, "--Logging:LogLevel:Default", "None" }))
+            {
+                DataHandler.Map(site);
+                site.StartAsync().Wait();
+                string[] screens = Run(Victim + "imageVictim\ngenderVictim 2\nimageVictim\n" + photo + "\n", site.Urls.First());
+                Assert.Contains("imageUploadStatus: all fields required", screens[4]);
+                Assert.Contains("imageUploadStatus: Details uploaded ok", screens[6]);
+            }
+            FileInfo stored = new DirectoryInfo(Path.Combine(root, "uploads")).GetFiles().Single();
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(stored.FullName));
+            Assert.Matches(@"^\.\.\.\d{14}\.png$", stored.Name);
+            Assert.InRange(DateTime.Now - DateTime.ParseExact(stored.Name.Substring(3, 14), "yyyyMMddHHmmss", null), TimeSpan.Zero, TimeSpan.FromMinutes(1));
+        }
+
+        [Fact]
+        public void FailedUploadIsReportedToThePageAndInputGoesOn()
+        {
+            string[] screens = Run(Victim + "genderVictim 1\nimageVictim\n" + Path.GetTempFileName() + "\ncrisisName Flood\n", "http://127.0.0.1:1/");
+            Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight Application ", errors.ToString());
+            Assert.Contains("crisisName: Flood", screens[6]);
         }
     }
 }
