@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
@@ -67,7 +68,7 @@ namespace DisasterMgmt.Tests
         }
 
         [Fact]
-        public void VictimImageIsUploadedToTheSite()
+        public async Task VictimImageIsUploadedToTheSite()
         {
             string root = Directory.CreateTempSubdirectory().FullName;
             string photo = Path.Combine(root, "photo.png");
@@ -75,7 +76,7 @@ namespace DisasterMgmt.Tests
             using (WebApplication site = WebApplication.Create(new[] { "--urls", "http://127.0.0.1:0", "--contentRoot", root, "--Logging:LogLevel:Default", "None" }))
             {
                 DataHandler.Map(site);
-                site.StartAsync().Wait();
+                await site.StartAsync();
                 string[] screens = Run(Victim + "imageVictim\ngenderVictim 2\nimageVictim\n" + photo + "\n", site.Urls.First());
                 Assert.Contains("imageUploadStatus: all fields required", screens[4]);
                 Assert.Contains("imageUploadStatus: Details uploaded ok", screens[6]);
