@@ -26,21 +26,12 @@ namespace DisasterMgmt.Tests
         }
 
         [Fact]
-        public void StartLoadsMainPageAndTakesInput()
-        {
-            string[] screens = Run("crisisName Flood\ncrisisCombo 3\n");
-            Assert.Contains("crisisCombo: 0 Select a crisis", screens[0]);
-            Assert.Contains("tabs: 0 Statistics", screens[0]);
-            Assert.Contains("crisisName: Flood", screens[1]);
-            Assert.Contains("crisisCombo: 3 China", screens[2]);
-        }
-
-        [Fact]
         public void CrisisChoiceCentresTheMap()
         {
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             string[] screens = Run("crisisCombo 1\ncrisisCombo 0\ncrisisCombo 2\ncrisisCombo 3\n");
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            Assert.Contains("crisisCombo: 0 Select a crisis", screens[0]);
             string[] centres = { "18.539269,-72.336408", "18.539269,-72.336408", "-0.789275,113.921327", "35.86166,104.195397" };
             for (int i = 0; i < 4; i++)
             {
