@@ -90,12 +90,13 @@ namespace DisasterMgmt
         {
             if (crisisName.Text == "" || crisisInfo.Text == "")
             {
-                crisisInfo.Text = "----------------------";
-                crisisInfo.Text += "This should not be empty";
-                crisisInfo.Text += "----------------------";
+                crisisNameLb.Content = "----------------------";
+                crisisNameLb.Content += "This should not be empty";
+                crisisNameLb.Content += "----------------------";
             }
             else
             {
+                crisisNameLb.Content = "Crisis name";
                 // Fields are joined with "***", so a name or coordinate containing that sequence
                 // cannot be split back apart.
                 string result = crisisName.Text + "***" + crisisCoord.Text + "***" + crisisInfo.Text;

@@ -53,9 +53,11 @@ namespace DisasterMgmt.Tests
         [Fact]
         public void CrisisReportNeedsNameAndInformation()
         {
-            string[] screens = Run("crisisButton\ncrisisCoord 1,2\ncrisisName Flood\ncrisisInfo Roads cut\ncrisisButton\n");
-            Assert.Contains("crisisInfo: ----------------------This should not be empty----------------------", screens[1]);
-            Assert.Contains("crisisInfo: Flood***1,2***Roads cut", screens[5]);
+            string[] screens = Run("crisisButton\ncrisisInfo Roads cut\ncrisisButton\ncrisisCoord 1,2\ncrisisName Flood\ncrisisButton\n");
+            Assert.Contains("crisisNameLb: ----------------------This should not be empty----------------------", screens[1]);
+            Assert.Contains("crisisInfo: Roads cut", screens[3]);
+            Assert.Contains("crisisInfo: Flood***1,2***Roads cut", screens[6]);
+            Assert.Contains("crisisNameLb: Crisis name", screens[6]);
         }
 
         [Fact]
