@@ -116,9 +116,12 @@ namespace DisasterMgmt
             // The source stream is copied only once the request stream is available, and both
             // streams are closed afterwards.
             c.OpenWriteCompleted += (s, e) => {
-                uploadData(data, e.Result);
-                e.Result.Close();
-                data.Close();
+                using (data)
+                {
+                    uploadData(data, e.Result);
+                    e.Result.Close();
+                }
+                imageUploadStatus.Content = "Details uploaded ok";
             };
             c.OpenWriteAsync(url);
         }
@@ -169,10 +172,7 @@ namespace DisasterMgmt
 
 
                     uploadImage(newFileName, ofd.File.OpenRead());
-
-                    // This status is set as soon as the asynchronous upload starts, before any
-                    // result is known.
-                    imageUploadStatus.Content = "Details uploaded ok";
+                    imageUploadStatus.Content = "";
                 }
             }
 

@@ -85,6 +85,7 @@ namespace DisasterMgmt.Tests
         {
             string[] screens = Run(Victim + "genderVictim 1\nimageVictim\n" + Path.GetTempFileName() + "\ncrisisName Flood\n", "http://127.0.0.1:1/");
             Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight Application ", errors.ToString());
+            Assert.DoesNotContain("Details uploaded ok", screens[5]);
             Assert.Contains("crisisName: Flood", screens[6]);
         }
     }
