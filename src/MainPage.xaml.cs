@@ -172,6 +172,7 @@ namespace DisasterMgmt
 
 
                     uploadImage(newFileName, ofd.File.OpenRead());
+                    uploadImage(newFileName + ".txt", new MemoryStream(System.Text.Encoding.UTF8.GetBytes(string.Join("***", fName, lName, theAge, gender))));
                     imageUploadStatus.Content = "";
                 }
             }

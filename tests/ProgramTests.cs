@@ -74,8 +74,9 @@ namespace DisasterMgmt.Tests
                 Assert.Contains("imageUploadStatus: all fields required", screens[4]);
                 Assert.Contains("imageUploadStatus: Details uploaded ok", screens[6]);
             }
-            FileInfo stored = new DirectoryInfo(Path.Combine(root, "uploads")).GetFiles().Single();
+            FileInfo stored = new DirectoryInfo(Path.Combine(root, "uploads")).GetFiles("*.png").Single();
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(stored.FullName));
+            Assert.Equal("Ann***Lee***30***2", File.ReadAllText(stored.FullName + ".txt"));
             Assert.Matches(@"^\.\.\.\d{14}\.png$", stored.Name);
             Assert.InRange(DateTime.Now - DateTime.ParseExact(stored.Name.Substring(3, 14), "yyyyMMddHHmmss", null), TimeSpan.Zero, TimeSpan.FromMinutes(1));
         }
